@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class InitControl : MonoBehaviour
+{
+    public InitControl()
+    {
+    }
+    void Start()
+    {
+        ControlSetting.control_by_wheel = PlayerPrefs.GetInt("control_by_wheel") == 0 ? false : true;
+        if (!ControlSetting.control_by_wheel)
+        {
+            transform.FindChild("MoveWheel").gameObject.SetActive(false);
+        }
+        else
+        {
+            transform.FindChild("MoveLeft").gameObject.SetActive(false);
+            transform.FindChild("MoveRight").gameObject.SetActive(false);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

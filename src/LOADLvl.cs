@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class LOADLvl : MonoBehaviour
+{
+    public LOADLvl()
+    {
+        
+    }
+    void Start()
+    {
+        Application.LoadLevel(Track.lvl_name);
+    }
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

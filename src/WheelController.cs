@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WheelController : MonoBehaviour 
+{
+	void Start () 
+	{
+	
+	}
+		
+	
+	void Update () 
+	{
+	}
+}
