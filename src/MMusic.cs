@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MMusic : MonoBehaviour
+{
+	public void play()
+	{
+		audio.Play();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MScene : MonoBehaviour
+{
+	public MButton getButton(string name)
+	{
+		return GameObject.Find(name).GetComponent<MButton>();
+	}
+}

@@ -1,0 +1,4 @@
+public class MSound
+{
+	public static float volume = 1f;
+}
