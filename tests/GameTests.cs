@@ -142,7 +142,9 @@ public class GameTests
         Run("wait 4.2");
         MoveCar car = Host.Car("0");
         Assert.Equal(50, car.wheelBL.motorTorque);
-        Run("down MoveRight", "wait 0.5");
+        Run("down MoveBack", "wait 0.1");
+        Assert.All(car.GetComponentsInChildren<WheelCollider>(), w => Assert.Equal(-50, w.motorTorque));
+        Run("up MoveBack", "down MoveRight", "wait 0.5");
         Assert.Equal(30, car.wheelFR.transform.localEulerAngles.y, 2);
         foreach (WheelCollider w in car.GetComponentsInChildren<WheelCollider>()) w.rpm = 700;
         Run("up MoveRight", "wait 5.2");
@@ -166,7 +168,9 @@ public class GameTests
         Assert.Equal(0, car.horizontal_axis);
         Run("down MoveLeft", "wait 0.1");
         Assert.InRange(car.horizontal_axis, -0.4f, -0.25f);
-        Run("up MoveLeft", "down MoveBack");
+        Run("up MoveLeft", "wait 0.5");
+        Assert.Equal(0, car.horizontal_axis);
+        Run("down MoveBack");
         Assert.Equal(-1, car.vertical_axis);
         Run("up MoveBack");
         Assert.Equal(1, car.vertical_axis);
