@@ -146,7 +146,7 @@ public class GameTests
         Assert.All(car.GetComponentsInChildren<WheelCollider>(), w => Assert.Equal(-50, w.motorTorque));
         Run("up MoveBack", "down MoveRight", "wait 0.5");
         Assert.Equal(30, car.wheelFR.transform.localEulerAngles.y, 2);
-        foreach (WheelCollider w in car.GetComponentsInChildren<WheelCollider>()) w.rpm = 700;
+        foreach (WheelCollider w in car.GetComponentsInChildren<WheelCollider>()) w.rpm = 700; // as the physics would
         Run("up MoveRight", "wait 5.2");
         Assert.Equal(0, car.wheelBR.motorTorque);
         Assert.Equal(700f / 600, car.audio.volume, 3);
@@ -274,7 +274,7 @@ public class GameTests
         MoveCar bot = Host.Car("1");
         Assert.Equal(1, bot.vertical_axis);
         Assert.Equal(-10 / Math.Sqrt(10 * 10 + 205 * 205), bot.horizontal_axis, 3);
-        bot.transform.rotation = Quaternion.Euler(0, 180, 0);
+        bot.transform.rotation = Quaternion.Euler(0, 180, 0); // as the physics would
         Run("wait 0.3");
         Assert.Equal(-1, bot.vertical_axis);
         Assert.Equal(-1, bot.horizontal_axis);
@@ -339,7 +339,7 @@ public class GameTests
         Assert.Equal(4, behind.y, 2);
         Assert.Equal(8, Math.Sqrt(behind.x * behind.x + behind.z * behind.z), 2);
         Assert.InRange(Math.Atan2(-behind.x, -behind.z) * 180 / Math.PI, 9, 12);
-        Host.Car("0").rigidbody.velocity = new Vector3(10, 0, 0);
+        Host.Car("0").rigidbody.velocity = new Vector3(10, 0, 0); // as the physics would
         Run("wait 3");
         Assert.True(cam.position.x < car.x);
         Assert.True(cam.forward.x > 0.9f);
