@@ -149,7 +149,6 @@ namespace UnityEngine
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.name == name); }
 
@@ -173,7 +172,7 @@ namespace UnityEngine
 
     public static class Engine
     {
-        public static List<GameObject> objects = new List<GameObject>();
+        internal static List<GameObject> objects = new List<GameObject>();
         public static Action<string> levelBuilder;
         internal static string level_to_load;
         static float fixed_time;

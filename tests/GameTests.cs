@@ -49,7 +49,7 @@ public class GameTests
         Run("click Dwn1Btn", "click Dwn1Btn", "click Up2Btn", "wait 2");
         Assert.Equal("car1_violet", Garage.selected_car.name);
         Transform car = Find("Garage").transform.FindChild("car");
-        Assert.Equal(2, Find("Garage").transform.childCount);
+        Assert.Single(Object.FindObjectsOfType<MoveCar>());
         Assert.False(car.GetComponent<PlayerControl>().enabled);
         Assert.InRange(car.localEulerAngles.y, 9, 12);
     }
