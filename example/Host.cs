@@ -220,12 +220,15 @@ public static class Host
                 }
                 break;
             case "drag":
-                Vector3 p = Named(a[1]).transform.position;
                 float dx = float.Parse(a[2]);
-                int finger = held_touches[a[1]] = next_finger++;
-                Input.touches = Input.touches.Concat(new[] { new Touch { fingerId = finger, position = p, phase = TouchPhase.Began } }).ToArray();
-                Frame();
-                Input.touches = Input.touches.Select(t => t.fingerId == finger ? new Touch { fingerId = finger, position = p + new Vector3(dx, 0, 0), deltaPosition = new Vector2(dx, 0), phase = TouchPhase.Moved } : t).ToArray();
+                int finger;
+                if (!held_touches.TryGetValue(a[1], out finger))
+                {
+                    finger = held_touches[a[1]] = next_finger++;
+                    Input.touches = Input.touches.Concat(new[] { new Touch { fingerId = finger, position = Named(a[1]).transform.position, phase = TouchPhase.Began } }).ToArray();
+                    Frame();
+                }
+                Input.touches = Input.touches.Select(t => t.fingerId == finger ? new Touch { fingerId = finger, position = t.position + new Vector2(dx, 0), deltaPosition = new Vector2(dx, 0), phase = TouchPhase.Moved } : t).ToArray();
                 break;
             case "set":
                 return Set(a[1], a[2]);

@@ -171,6 +171,7 @@ public class MButtonWheel:MUIComponent
 	public void OnTouchCanceled()
 	{
 		flagCancel=true;
+		is_touch=false;
 	}
 	
 	public void OnTouchBegan()

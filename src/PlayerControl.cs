@@ -72,8 +72,8 @@ public class PlayerControl : MScene
 
 			if(Mathf.Abs(Input.acceleration.x)>0.2f)
 			{
-				if(Mathf.Abs(transform.GetComponent<MoveCar>().horizontal_axis)<Mathf.Abs(Input.acceleration.x*2f-0.2f))
-					transform.GetComponent<MoveCar>().horizontal_axis = Input.acceleration.x*2f-0.2f;
+				if(Mathf.Abs(transform.GetComponent<MoveCar>().horizontal_axis)<Mathf.Abs(Input.acceleration.x*2f-0.2f*Mathf.Sign(Input.acceleration.x)))
+					transform.GetComponent<MoveCar>().horizontal_axis = Input.acceleration.x*2f-0.2f*Mathf.Sign(Input.acceleration.x);
 			}
 		}
 

@@ -183,6 +183,8 @@ public class GameTests
         MoveCar car = Host.Car("0");
         Run("set tilt 0.4", "wait 0.1");
         Assert.Equal(0.6f, car.horizontal_axis, 3);
+        Run("set tilt -0.4", "wait 0.1");
+        Assert.Equal(-0.6f, car.horizontal_axis, 3);
         Run("set tilt 0", "set space 1", "wait 0.1");
         Assert.Equal(1, car.breake_volume);
         Run("set platform WindowsEditor", "set Vertical 0.5", "set Horizontal -0.3", "wait 0.1");
@@ -202,6 +204,9 @@ public class GameTests
         Assert.Equal(90, Find("MoveWheel").transform.localEulerAngles.z, 2);
         Assert.Equal(-1, car.horizontal_axis, 3);
         Run("up MoveWheel", "wait 2");
+        Assert.Equal(0, car.horizontal_axis, 2);
+        float to_back = Find("MoveBack").transform.position.x - Find("MoveWheel").transform.position.x;
+        Run("drag MoveWheel 60", "drag MoveWheel " + (to_back - 60), "up MoveWheel", "wait 2");
         Assert.Equal(0, car.horizontal_axis, 2);
     }
 
