@@ -30,7 +30,7 @@ public class MoveCar : MonoBehaviour
 
 	private float bonus_speed = 0;
 	private float bonus_interval = 5f;
-	private float bit1 = 0;
+	private float t_bonus = 0;
 
 	public float curent_azot_oxider = 0;
 	public float max_azot_oxider = 5f;
@@ -40,7 +40,7 @@ public class MoveCar : MonoBehaviour
 
 	void Start () 
 	{
-		bit1 = UnityEngine.Random.value * bonus_interval;
+		t_bonus = UnityEngine.Random.value * bonus_interval;
 
 		this.audio.Stop();
 		this.audio.PlayDelayed(UnityEngine.Random.value);
@@ -238,8 +238,8 @@ public class MoveCar : MonoBehaviour
 
 
 		
-		bit1 += Time.fixedDeltaTime;
-		if(bit1 > bonus_interval)
+		t_bonus += Time.fixedDeltaTime;
+		if(t_bonus > bonus_interval)
 		{
 			if(GetPlace() == 1)
 			{
@@ -247,7 +247,7 @@ public class MoveCar : MonoBehaviour
 			}else{
 				bonus_speed = 0;
 			}
-			bit1 = 0;
+			t_bonus = 0;
 		}
 
 		//двигаем машиной по осям
