@@ -123,7 +123,7 @@ public class Garage : MScene
                 play_btn.gameObject.SetActive(false);
                 bay_btn.gameObject.SetActive(true);
             }
-            new_car = (Transform)Instantiate((Object)car4_colors[m_color]);
+            new_car = (Transform)Instantiate(car4_colors[m_color]);
             selected_car = car4_colors[m_color];
         }
         if (m_model == 2)
@@ -137,17 +137,17 @@ public class Garage : MScene
                 play_btn.gameObject.SetActive(false);
                 bay_btn.gameObject.SetActive(true);
             }
-            new_car = (Transform)Instantiate((Object)car3_colors[m_color]);
+            new_car = (Transform)Instantiate(car3_colors[m_color]);
             selected_car = car3_colors[m_color];
         }
         if (m_model == 1)
         {
-            new_car = (Transform)Instantiate((Object)car2_colors[m_color]);
+            new_car = (Transform)Instantiate(car2_colors[m_color]);
             selected_car = car2_colors[m_color];
         }
         if (!new_car)
         {
-            new_car = (Transform)Instantiate((Object)car1_colors[m_color]);
+            new_car = (Transform)Instantiate(car1_colors[m_color]);
             selected_car = car1_colors[m_color];
         }
         if (new_car)

@@ -38,7 +38,7 @@ public class InitCars : MonoBehaviour
             Vector3 p_last = FindObjectOfType<MoveCar>().transform.position;
             Quaternion r_last = FindObjectOfType<MoveCar>().transform.rotation;
             Destroy(FindObjectOfType<MoveCar>().transform.gameObject);
-            Transform new_car = (Transform)Instantiate((Object)Garage.selected_car, p_last, r_last);
+            Transform new_car = (Transform)Instantiate(Garage.selected_car, p_last, r_last);
             new_car.rigidbody.useGravity = true;
             player = new_car;
 
@@ -81,12 +81,12 @@ public class InitCars : MonoBehaviour
             }
             if (bot_car_types.Length == 0)
             {
-                bots[i] = (Transform)Instantiate((Object)player,
+                bots[i] = (Transform)Instantiate(player,
                                      player.position + new_pos, player.rotation);
             }
             else
             {
-                bots[i] = (Transform)Instantiate((Object)bot_car_types[Random.Range(0, bot_car_types.Length)],
+                bots[i] = (Transform)Instantiate(bot_car_types[Random.Range(0, bot_car_types.Length)],
                                      player.position + new_pos, player.rotation);
             }
             bots[i].GetComponent<PlayerControl>().enabled = false;

@@ -33,7 +33,7 @@ public class MButtonWheel:MUIComponent
 	public bool enable{set{
 			
 			_enable=value;
-			Collider2D col= this.GetComponent(typeof(Collider2D)) as Collider2D;
+			Collider2D col= this.GetComponent<Collider2D>();
 			if(enable)
 			{
 				alpha=1f;col.enabled=true;

@@ -63,7 +63,6 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
@@ -81,7 +80,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T[] GetComponents<T>() where T : Component { return gameObject.components.OfType<T>().ToArray(); }
         public T[] GetComponentsInChildren<T>() where T : Component
         {
