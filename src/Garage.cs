@@ -41,7 +41,7 @@ public class Garage : MScene
         };
         QualitySettings.shadowDistance = 20;
         transform.FindChild("car").GetComponent<Rigidbody>().useGravity = false;
-        Transform tmp_car = BuildCar();
+        BuildCar();
         getButton("Up1Btn").onDown = delegate(MButton a)
         {
             cur_color++;
@@ -97,8 +97,6 @@ public class Garage : MScene
 
     Transform BuildCar()
     {
-        int m_model = cur_model;
-        int m_color = cur_color;
         Vector3 p_last = transform.FindChild("car").position;
         Quaternion r_last = transform.FindChild("car").rotation;
         foreach (Collider col in transform.GetComponentsInChildren<Collider>())
@@ -112,7 +110,7 @@ public class Garage : MScene
         play_btn.gameObject.SetActive(true);
         bay_btn.gameObject.SetActive(false);
 
-        if (m_model == 3)
+        if (cur_model == 3)
         {
             cur_car = "car_ar_evalible";
             car_prise = 3000;
@@ -123,10 +121,10 @@ public class Garage : MScene
                 play_btn.gameObject.SetActive(false);
                 bay_btn.gameObject.SetActive(true);
             }
-            new_car = (Transform)Instantiate(car4_colors[m_color]);
-            selected_car = car4_colors[m_color];
+            new_car = (Transform)Instantiate(car4_colors[cur_color]);
+            selected_car = car4_colors[cur_color];
         }
-        if (m_model == 2)
+        if (cur_model == 2)
         {
             cur_car = "car_must_evalible";
             car_prise = 1000;
@@ -137,18 +135,18 @@ public class Garage : MScene
                 play_btn.gameObject.SetActive(false);
                 bay_btn.gameObject.SetActive(true);
             }
-            new_car = (Transform)Instantiate(car3_colors[m_color]);
-            selected_car = car3_colors[m_color];
+            new_car = (Transform)Instantiate(car3_colors[cur_color]);
+            selected_car = car3_colors[cur_color];
         }
-        if (m_model == 1)
+        if (cur_model == 1)
         {
-            new_car = (Transform)Instantiate(car2_colors[m_color]);
-            selected_car = car2_colors[m_color];
+            new_car = (Transform)Instantiate(car2_colors[cur_color]);
+            selected_car = car2_colors[cur_color];
         }
         if (!new_car)
         {
-            new_car = (Transform)Instantiate(car1_colors[m_color]);
-            selected_car = car1_colors[m_color];
+            new_car = (Transform)Instantiate(car1_colors[cur_color]);
+            selected_car = car1_colors[cur_color];
         }
         if (new_car)
         {

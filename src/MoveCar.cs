@@ -312,7 +312,7 @@ public class MoveCar : MonoBehaviour
 		{
 			foreach(ContactPoint p in c.contacts)
 			{
-				GameObject spark = (GameObject)Instantiate((GameObject)Resources.Load("Sparks"),
+				Instantiate(Resources.Load("Sparks"),
 						p.point, 
 						new Quaternion());
 			}
