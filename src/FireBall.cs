@@ -3,10 +3,6 @@ using UnityEngine;
 public class FireBall : MonoBehaviour
 {
 
-    public FireBall()
-    {
-
-    }
     void Start()
     {
         float f_speed = 50;

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class InitControl : MonoBehaviour
 {
-    public InitControl()
-    {
-    }
     void Start()
     {
         ControlSetting.control_by_wheel = PlayerPrefs.GetInt("control_by_wheel") == 0 ? false : true;

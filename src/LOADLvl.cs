@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class LOADLvl : MonoBehaviour
 {
-    public LOADLvl()
-    {
-        
-    }
     void Start()
     {
         Application.LoadLevel(Track.lvl_name);
