@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job driven as a player would, through the example's levels and commands.
+// Each part of the game driven as a player would, through the example's levels and commands.
 public class GameTests
 {
     static Dictionary<FieldInfo, object> initial;
